@@ -108,7 +108,11 @@ namespace DCS_VersionUpdateNotifier
 
         private void Button_visitDcsSite_Click(object sender, EventArgs e)
         {
-            System.Diagnostics.Process.Start("http://updates.digitalcombatsimulator.com/");            
+            // Mono hands no address to a browser itself, so off Windows xdg-open is started directly.
+            if (Environment.OSVersion.Platform == PlatformID.Unix)
+                System.Diagnostics.Process.Start("xdg-open", "http://updates.digitalcombatsimulator.com/");
+            else
+                System.Diagnostics.Process.Start("http://updates.digitalcombatsimulator.com/");
         }
 
         private void Timer1_Tick_1(object sender, EventArgs e)//Listen for Updates
