@@ -264,7 +264,7 @@ namespace DCS_VersionUpdateNotifier
             if (userGmailPassword == "") return;
 
             Mail.MailMessage mail = new Mail.MailMessage();
-            Mail.SmtpClient smtpClientObject = new Mail.SmtpClient("smtp.gmail.com");
+            Mail.SmtpClient smtpClientObject = new Mail.SmtpClient();
             
             mail.From = new Mail.MailAddress("vecano.notifier@mail.example");
             string bodyString;
@@ -287,9 +287,8 @@ namespace DCS_VersionUpdateNotifier
                 "\nSent via DCS-VECANO by Talnorio.";
 
             mail.Body = bodyString;
-            // Port 587 with EnableSsl upgrades the connection through STARTTLS, and the user's own
-            // account signs in.
-            smtpClientObject.Port = 587;
+            // The host and port (smtp.gmail.com, 587) come from the program's .exe.config; with
+            // EnableSsl the connection is upgraded through STARTTLS, and the user's own account signs in.
 
             smtpClientObject.Credentials = new Net.NetworkCredential(userGmailAddress, userGmailPassword);
             smtpClientObject.EnableSsl = true;
