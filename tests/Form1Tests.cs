@@ -7,6 +7,7 @@ using System.Net.Sockets;
 using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading;
 using System.Windows.Forms;
 using Xunit;
@@ -16,7 +17,7 @@ namespace DCS_VersionUpdateNotifier.Tests
 {
     /// <summary>
     /// Drives Form1 as a user does, through its controls' Click events, against the updates-site
-    /// stand-in. Needs Mono, a display, python3, mpg123 and xdotool (see README).
+    /// and SMTP stand-ins. Needs Mono, a display, python3, python3-aiosmtpd, mpg123 and xdotool (see README).
     /// </summary>
     public class Form1Tests : IDisposable
     {
@@ -27,6 +28,9 @@ namespace DCS_VersionUpdateNotifier.Tests
             Path.Combine(Path.GetTempPath(), "vecano-tests-" + Process.GetCurrentProcess().Id)).FullName;
         static readonly string Page = Path.Combine(Work, "updates-page.html");
         static readonly string SoundOut = Path.Combine(Work, "played.raw");
+        static readonly string Mailbox = Path.Combine(Work, "mailbox.txt");
+        const int SitePort = 2580;
+        const string Address = "vecano.user@gmail.com", Password = "app-password";
 
         static Form1Tests()
         {
@@ -36,26 +40,32 @@ namespace DCS_VersionUpdateNotifier.Tests
                                           "\" format raw }\npcm.null { type null }\n");
             Environment.SetEnvironmentVariable("ALSA_CONFIG_PATH", alsaConfig);
 
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            var site = Process.Start(new ProcessStartInfo("python3",
-                "\"" + Path.Combine(Root, "stubs", "updates-site.py") + "\" " + port + " \"" + Page + "\"")
-                { UseShellExecute = false });
-            AppDomain.CurrentDomain.DomainUnload += (s, e) => site.Kill();
+            StartStandIn("python3", "updates-site.py", SitePort, "\"" + Page + "\"");
             // The program reaches the site through a proxy, as README's start command does.
-            WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + port);
+            WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + SitePort);
+            // App.config points the mail at this port.
+            StartStandIn("/usr/bin/python3", "smtp-server.py", 2525, Address + " " + Password + " \"" + Mailbox + "\"");
+        }
+
+        static void StartStandIn(string python, string script, int port, string arguments)
+        {
+            var standIn = Process.Start(new ProcessStartInfo(python,
+                "\"" + Path.Combine(Root, "stubs", script) + "\" " + port + " " + arguments) { UseShellExecute = false });
+            AppDomain.CurrentDomain.DomainUnload += (s, e) => standIn.Kill();
             for (int i = 0; i < 100; i++)
             {
-                try { new TcpClient("127.0.0.1", port).Close(); break; }
+                try { new TcpClient("127.0.0.1", port).Close(); return; }
                 catch (SocketException) { Thread.Sleep(100); }
             }
         }
 
         readonly Form1 form = new Form1();
 
-        public Form1Tests() => WritePage(Stable, Beta);
+        public Form1Tests()
+        {
+            WritePage(Stable, Beta);
+            File.Delete(Mailbox);
+        }
 
         public void Dispose() => form.Dispose();
 
@@ -166,13 +176,47 @@ namespace DCS_VersionUpdateNotifier.Tests
         }
 
         [Fact]
+        public void ChangeIsMailedToTheUsersGmailAddress()
+        {
+            ListenWithGmail(Address, Password);
+            WritePage("2.5.5.39999", Beta);
+            PumpUntil(() => LabelText("label_updateStatus") != "Wait for first update check...");
+
+            Assert.Equal("Email Sent", LabelText("label_emailSent"));
+            Assert.True(Field<Label>(form, "label_emailSent").Visible);
+            string mail = File.ReadAllText(Mailbox);
+            Assert.Single(Regex.Matches(mail, "^Envelope-To: ", RegexOptions.Multiline));
+            Assert.StartsWith("Envelope-To: " + Address + "\n", mail);
+            Assert.Contains("\nSubject: DCS Version Has Changed!\n", mail);
+            Assert.Contains("\nStable: " + LabelText("label_DcsStableVersionOld") + " --> " +
+                            LabelText("label_DcsStableVersionNew") + "\nBeta: " + Beta + " --> " + Beta + "\n", mail);
+            Assert.Contains("2.5.5.39999", mail);
+        }
+
+        [Theory]
+        [InlineData("not an address", Password, "Email Not Sent")]
+        [InlineData(Address, "wrong-password", "Email Not Sent")]
+        [InlineData("", "", null)]
+        public void MailThatCannotGoIsNotSent(string address, string password, string label)
+        {
+            ListenWithGmail(address, password);
+            WritePage("2.5.5.39999", Beta);
+            PumpUntil(() => LabelText("label_updateStatus") != "Wait for first update check...");
+
+            Assert.Equal("DCS Stable Has Been Updated!", LabelText("label_updateStatus"));
+            Assert.Equal(label != null, Field<Label>(form, "label_emailSent").Visible);
+            if (label != null) Assert.Equal(label, LabelText("label_emailSent"));
+            Assert.False(File.Exists(Mailbox));
+        }
+
+        [Fact]
         public void ClosingTheWindowEndsTheProgram()
         {
             string exe = Path.Combine(Root, "src", "bin", "Debug", "net48", "DCS_VersionUpdateNotifier.exe");
             var program = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\"") { UseShellExecute = false });
             try
             {
-                var search = Process.Start(new ProcessStartInfo("xdotool", "search --sync --onlyvisible --name DCS-VECANO")
+                var search = Process.Start(new ProcessStartInfo("timeout", "20 xdotool search --sync --onlyvisible --name DCS-VECANO")
                                            { UseShellExecute = false, RedirectStandardOutput = true });
                 var window = (IntPtr)long.Parse(search.StandardOutput.ReadLine());
                 // What a window manager sends when the user closes the window: WM_DELETE_WINDOW.
@@ -205,6 +249,15 @@ namespace DCS_VersionUpdateNotifier.Tests
         {
             Click(Field<Label>(form, "label10"));
             Click(Field<Button>(form, "button_listen4Updates"));
+        }
+
+        /// <summary>Shows the window, fills in the Gmail fields, then listens.</summary>
+        void ListenWithGmail(string address, string password)
+        {
+            form.Show();
+            Field<TextBox>(form, "textBox_gmailAddress").Text = address;
+            Field<TextBox>(form, "textBox_gmailPassword").Text = password;
+            Listen();
         }
 
         /// <summary>Picks a file in the sound dialog; answers the message box that may follow.</summary>
