@@ -20,7 +20,10 @@ if not os.path.exists(cert):
     subprocess.run(["openssl", "req", "-x509", "-newkey", "rsa:2048", "-nodes", "-days", "365",
                     "-subj", "/CN=localhost", "-addext", "subjectAltName=DNS:localhost,IP:127.0.0.1",
                     "-keyout", key, "-out", cert], check=True, capture_output=True)
-subprocess.run(["cert-sync", "--user", cert], check=True, capture_output=True)
+# When cert-sync replaces an older trusted certificate of the same name, it can drop the new one
+# along with it; a second run puts it back.
+for _ in range(2):
+    subprocess.run(["cert-sync", "--user", cert], check=True, capture_output=True)
 
 context = ssl.SSLContext(ssl.PROTOCOL_TLS_SERVER)
 # Mono's SmtpClient offers only TLS 1.0.
