@@ -92,8 +92,7 @@ namespace DCS_VersionUpdateNotifier.Tests
             ChooseSound(wav, null);
             Listen();
 
-            WritePage("2.5.5.39999", Beta);
-            PumpUntil(() => LabelText("label_updateStatus") != "Wait for first update check...");
+            ChangePageAndWaitForCheck("2.5.5.39999", Beta);
 
             Assert.Equal("DCS Stable Has Been Updated!", LabelText("label_updateStatus"));
             Assert.Equal("--->", LabelText("label_topArrow"));
@@ -114,8 +113,7 @@ namespace DCS_VersionUpdateNotifier.Tests
             ChooseSound(mp3, null);
             Listen();
 
-            WritePage(Stable, "2.5.5.41999");
-            PumpUntil(() => LabelText("label_updateStatus") != "Wait for first update check...");
+            ChangePageAndWaitForCheck(Stable, "2.5.5.41999");
 
             Assert.Equal("DCS Beta Has Been Updated!", LabelText("label_updateStatus"));
             Assert.Equal("---", LabelText("label_topArrow"));
@@ -179,8 +177,7 @@ namespace DCS_VersionUpdateNotifier.Tests
         public void ChangeIsMailedToTheUsersGmailAddress()
         {
             ListenWithGmail(Address, Password);
-            WritePage("2.5.5.39999", Beta);
-            PumpUntil(() => LabelText("label_updateStatus") != "Wait for first update check...");
+            ChangePageAndWaitForCheck("2.5.5.39999", Beta);
 
             Assert.Equal("Email Sent", LabelText("label_emailSent"));
             Assert.True(Field<Label>(form, "label_emailSent").Visible);
@@ -200,8 +197,7 @@ namespace DCS_VersionUpdateNotifier.Tests
         public void MailThatCannotGoIsNotSent(string address, string password, string label)
         {
             ListenWithGmail(address, password);
-            WritePage("2.5.5.39999", Beta);
-            PumpUntil(() => LabelText("label_updateStatus") != "Wait for first update check...");
+            ChangePageAndWaitForCheck("2.5.5.39999", Beta);
 
             Assert.Equal("DCS Stable Has Been Updated!", LabelText("label_updateStatus"));
             Assert.Equal(label != null, Field<Label>(form, "label_emailSent").Visible);
@@ -309,6 +305,13 @@ namespace DCS_VersionUpdateNotifier.Tests
         {
             for (DateTime end = DateTime.Now.AddSeconds(15); !done() && DateTime.Now < end; Thread.Sleep(20))
                 Application.DoEvents();
+        }
+
+        /// <summary>Puts new versions on the page, then pumps until a check has read them.</summary>
+        void ChangePageAndWaitForCheck(string stable, string beta)
+        {
+            WritePage(stable, beta);
+            PumpUntil(() => LabelText("label_updateStatus") != "Wait for first update check...");
         }
 
         static void WritePage(string stable, string beta) =>
