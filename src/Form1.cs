@@ -119,19 +119,27 @@ namespace DCS_VersionUpdateNotifier
         {
             // Ticks alternate which snapshot is refreshed, so each comparison sets the fresh
             // download against the one from the previous tick. On ticks that refresh the first
-            // snapshot, the "Old" labels show the newer values.
-            if (isFetchingDownload1)
+            // snapshot, the "Old" labels show the newer values. A download or parse that fails
+            // leaves polling on, and the next tick refreshes the same snapshot again.
+            try
             {
-                getDcsVersions1();
-                isFetchingDownload1 = false;
-                listen4Updates();                
+                if (isFetchingDownload1)
+                {
+                    getDcsVersions1();
+                    isFetchingDownload1 = false;
+                    listen4Updates();                
+                }
+                else
+                {
+                    getDcsVersions2();
+                    isFetchingDownload1 = true;
+                    listen4Updates();
+                }  
             }
-            else
+            catch (Exception ex) when (ex is Net.WebException || ex is ArgumentOutOfRangeException)
             {
-                getDcsVersions2();
-                isFetchingDownload1 = true;
-                listen4Updates();
-            }  
+                label_updateStatus.Text = "Check Failed, Retrying";
+            }
         }
 
         public void listen4Updates()

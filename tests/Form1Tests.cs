@@ -82,6 +82,14 @@ namespace DCS_VersionUpdateNotifier.Tests
             Assert.Equal("---", LabelText("label_topArrow"));
             Assert.True(Field<Timer>(form, "Timer1").Enabled);
             Assert.Equal(2000, Field<Timer>(form, "Timer1").Interval);
+
+            // A page that can't be read is reported, and polling goes on until it reads again.
+            File.WriteAllText(Page, "<html></html>");
+            PumpUntil(() => LabelText("label_updateStatus") != "DCS Update in Two Weeks");
+            Assert.Equal("Check Failed, Retrying", LabelText("label_updateStatus"));
+            WritePage(Stable, Beta);
+            PumpUntil(() => LabelText("label_updateStatus") != "Check Failed, Retrying");
+            Assert.Equal("DCS Update in Two Weeks", LabelText("label_updateStatus"));
         }
 
         [Fact]
