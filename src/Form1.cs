@@ -190,8 +190,8 @@ namespace DCS_VersionUpdateNotifier
         {
             // This runs on the UI thread, so the form does not respond while the page downloads. A
             // network failure throws from DownloadString.
-            Net.WebClient c = new Net.WebClient();
-            downloadString1 = c.DownloadString(websiteToCheck);
+            using (Net.WebClient c = new Net.WebClient())
+                downloadString1 = c.DownloadString(websiteToCheck);
             
             //This part gets the stable version using <h2> and </h2>
             indexStartOfStableVersionLine = downloadString1.IndexOf(h2_beginingOfStable);
@@ -217,8 +217,8 @@ namespace DCS_VersionUpdateNotifier
 
         public void getDcsVersions2()//Get second run of versions
         {
-            Net.WebClient c = new Net.WebClient();
-            downloadString2 = c.DownloadString(websiteToCheck);
+            using (Net.WebClient c = new Net.WebClient())
+                downloadString2 = c.DownloadString(websiteToCheck);
 
             //This part gets the stable version using <h2> and </h2>
             indexforStableVersionNumber2 = downloadString2.IndexOf(magicSauce);
@@ -301,6 +301,8 @@ namespace DCS_VersionUpdateNotifier
             smtpClientObject.Credentials = new Net.NetworkCredential(userGmailAddress, userGmailPassword);
             smtpClientObject.EnableSsl = true;
             
+            using (mail)
+            using (smtpClientObject)
             try
             {
                 smtpClientObject.Send(mail);
