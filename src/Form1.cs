@@ -79,10 +79,17 @@ namespace DCS_VersionUpdateNotifier
             label_bottomArrow.Text = "---";
             label_updateStatus.Text = "Wait for first update check...";
             // Both snapshots are filled here; otherwise the first comparison would set null
-            // against a real version and report a change.
-            getDcsVersions1();
-            getDcsVersions2();
-            Timer1.Enabled = true;                       
+            // against a real version and report a change. If either fails, polling does not start.
+            try
+            {
+                getDcsVersions1();
+                getDcsVersions2();
+                Timer1.Enabled = true;                       
+            }
+            catch (Exception ex) when (ex is Net.WebException || ex is ArgumentOutOfRangeException)
+            {
+                label_updateStatus.Text = "Update Check Failed";
+            }
         }
 
         private void Button_selectNotification_Click(object sender, EventArgs e)
@@ -138,7 +145,7 @@ namespace DCS_VersionUpdateNotifier
             }
             catch (Exception ex) when (ex is Net.WebException || ex is ArgumentOutOfRangeException)
             {
-                label_updateStatus.Text = "Check Failed, Retrying";
+                label_updateStatus.Text = "Update Check Failed";
             }
         }
 

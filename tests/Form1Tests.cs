@@ -72,6 +72,13 @@ namespace DCS_VersionUpdateNotifier.Tests
         [Fact]
         public void ListenShowsBothVersionsAndKeepsPollingWhileNothingChanges()
         {
+            // A page that can't be read when listening starts is reported, and polling does not start.
+            File.WriteAllText(Page, "<html></html>");
+            Listen();
+            Assert.Equal("Update Check Failed", LabelText("label_updateStatus"));
+            Assert.False(Field<Timer>(form, "Timer1").Enabled);
+
+            WritePage(Stable, Beta);
             Listen();
             string firstCheck = LabelText("label_timeOfLastUpdateCheck");
             PumpUntil(() => LabelText("label_timeOfLastUpdateCheck") != firstCheck);
@@ -86,9 +93,9 @@ namespace DCS_VersionUpdateNotifier.Tests
             // A page that can't be read is reported, and polling goes on until it reads again.
             File.WriteAllText(Page, "<html></html>");
             PumpUntil(() => LabelText("label_updateStatus") != "DCS Update in Two Weeks");
-            Assert.Equal("Check Failed, Retrying", LabelText("label_updateStatus"));
+            Assert.Equal("Update Check Failed", LabelText("label_updateStatus"));
             WritePage(Stable, Beta);
-            PumpUntil(() => LabelText("label_updateStatus") != "Check Failed, Retrying");
+            PumpUntil(() => LabelText("label_updateStatus") != "Update Check Failed");
             Assert.Equal("DCS Update in Two Weeks", LabelText("label_updateStatus"));
         }
 
