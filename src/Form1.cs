@@ -41,9 +41,6 @@ namespace DCS_VersionUpdateNotifier
         int indexStartOfBetaVersionLine_2;
         int indexEndOfBetaVersionLine_2;
         string LatestBetaversionString_2;
-        /// <summary>
-        /// The same address is opened in Button_visitDcsSite_Click; keep both in step.
-        /// </summary>
         private string websiteToCheck = "http://updates.digitalcombatsimulator.com/";
         /// <summary>
         /// These markers are matched with exact, case-sensitive IndexOf against the page HTML, so
@@ -117,9 +114,9 @@ namespace DCS_VersionUpdateNotifier
         {
             // Mono hands no address to a browser itself, so off Windows xdg-open is started directly.
             if (Environment.OSVersion.Platform == PlatformID.Unix)
-                System.Diagnostics.Process.Start("xdg-open", "http://updates.digitalcombatsimulator.com/");
+                System.Diagnostics.Process.Start("xdg-open", websiteToCheck);
             else
-                System.Diagnostics.Process.Start("http://updates.digitalcombatsimulator.com/");
+                System.Diagnostics.Process.Start(websiteToCheck);
         }
 
         private void Timer1_Tick_1(object sender, EventArgs e)//Listen for Updates
