@@ -57,7 +57,7 @@ namespace DCS_VersionUpdateNotifier
             indexforUpdaterVersionNumber1;
         string dot = "2.5";
         string test = "/\">";
-        string magicSauce = "(\\d+\\.\\d+\\.\\d+\\.\\d+)";
+        string versionNumberPattern = "(\\d+\\.\\d+\\.\\d+\\.\\d+)";
         
         private void Button1_Click(object sender, EventArgs e)
         {
@@ -225,7 +225,7 @@ namespace DCS_VersionUpdateNotifier
                 downloadString2 = c.DownloadString(websiteToCheck);
 
             //This part gets the stable version using <h2> and </h2>
-            indexforStableVersionNumber2 = downloadString2.IndexOf(magicSauce);
+            indexforStableVersionNumber2 = downloadString2.IndexOf(versionNumberPattern);
             // This must parse exactly like getDcsVersions1, since any difference in offsets would
             // be reported as a version change.
             indexStartOfStableVersionLine_2 = downloadString2.IndexOf(h2_beginingOfStable);
