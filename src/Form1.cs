@@ -279,7 +279,6 @@ namespace DCS_VersionUpdateNotifier
             Mail.SmtpClient smtpClientObject = new Mail.SmtpClient();
             
             mail.From = new Mail.MailAddress("vecano.notifier@mail.example");
-            string bodyString;
 
             try
             {
@@ -294,11 +293,10 @@ namespace DCS_VersionUpdateNotifier
             }
             mail.Subject = "DCS Version Has Changed!";            
 
-            bodyString = "Stable: " + LateststableversionString + " --> " + LateststableversionString_2 +
+            mail.Body = "Stable: " + LateststableversionString + " --> " + LateststableversionString_2 +
                 "\nBeta: " + LatestBetaversionString + " --> " + LatestBetaversionString_2 +
                 "\nSent via DCS-VECANO by Talnorio.";
 
-            mail.Body = bodyString;
             // The host and port (smtp.gmail.com, 587) come from the program's .exe.config; with
             // EnableSsl the connection is upgraded through STARTTLS, and the user's own account signs in.
 
