@@ -62,7 +62,7 @@ namespace DCS_VersionUpdateNotifier
             this.label_DcsStableVersionOld.Size = new System.Drawing.Size( 56, 13 );
             this.label_DcsStableVersionOld.TabIndex = 0;
             this.label_DcsStableVersionOld.Text = "Stable Old";
-            this.label_DcsStableVersionOld.Click += new System.EventHandler( this.Label1_Click );
+            this.label_DcsStableVersionOld.Click += new System.EventHandler( this.Label_DcsStableVersionOld_Click );
             // 
             // label_DcsBetaVersionOld
             // 
@@ -99,7 +99,7 @@ namespace DCS_VersionUpdateNotifier
             this.label_DcsStableVersionNew.Size = new System.Drawing.Size( 62, 13 );
             this.label_DcsStableVersionNew.TabIndex = 4;
             this.label_DcsStableVersionNew.Text = "Stable New";
-            this.label_DcsStableVersionNew.Click += new System.EventHandler( this.Label5_Click );
+            this.label_DcsStableVersionNew.Click += new System.EventHandler( this.Label_DcsStableVersionNew_Click );
             // 
             // label_DcsBetaVersionNew
             // 
@@ -118,7 +118,7 @@ namespace DCS_VersionUpdateNotifier
             this.button_listen4Updates.TabIndex = 6;
             this.button_listen4Updates.Text = "Listen For Updates";
             this.button_listen4Updates.UseVisualStyleBackColor = true;
-            this.button_listen4Updates.Click += new System.EventHandler( this.Button1_Click );
+            this.button_listen4Updates.Click += new System.EventHandler( this.Button_listen4Updates_Click );
             // 
             // button_visitDcsSite
             // 
@@ -147,7 +147,7 @@ namespace DCS_VersionUpdateNotifier
             this.label_emailPassword.Size = new System.Drawing.Size( 82, 13 );
             this.label_emailPassword.TabIndex = 9;
             this.label_emailPassword.Text = "Gmail Password";
-            this.label_emailPassword.Click += new System.EventHandler( this.Label8_Click );
+            this.label_emailPassword.Click += new System.EventHandler( this.Label_emailPassword_Click );
             // 
             // textBox_gmailAddress
             // 

@@ -16,8 +16,8 @@ namespace DCS_VersionUpdateNotifier
         }
 
         /// <summary>
-        /// Credentials are copied from the text boxes only in Button1_Click, so edits made while
-        /// listening apply only after pressing the button again.
+        /// Credentials are copied from the text boxes only in Button_listen4Updates_Click, so edits
+        /// made while listening apply only after pressing the button again.
         /// </summary>
         private string userGmailAddress;
         private string userGmailPassword;
@@ -59,7 +59,7 @@ namespace DCS_VersionUpdateNotifier
         string test = "/\">";
         string versionNumberPattern = "(\\d+\\.\\d+\\.\\d+\\.\\d+)";
         
-        private void Button1_Click(object sender, EventArgs e)
+        private void Button_listen4Updates_Click(object sender, EventArgs e)
         {
             userGmailAddress = textBox_gmailAddress.Text;
             userGmailPassword = textBox_gmailPassword.Text;            
@@ -148,8 +148,8 @@ namespace DCS_VersionUpdateNotifier
 
         public void listen4Updates()
         {
-            // Once a change is reported this method does nothing until Button1_Click clears the
-            // flag.
+            // Once a change is reported this method does nothing until Button_listen4Updates_Click
+            // clears the flag.
             if (!hasUpdateHappened)
             {
                 label_timeOfLastUpdateCheck.Text = "Last Checked: " + DateTime.Now.ToString();
@@ -387,17 +387,17 @@ namespace DCS_VersionUpdateNotifier
         /// Empty handlers are wired in the designer file, so removing one needs its event hookup
         /// removed too.
         /// </summary>
-        private void Label1_Click(object sender, EventArgs e)
+        private void Label_DcsStableVersionOld_Click(object sender, EventArgs e)
         {
 
         }
 
-        private void Label5_Click(object sender, EventArgs e)
+        private void Label_DcsStableVersionNew_Click(object sender, EventArgs e)
         {
 
         }
 
-        private void Label8_Click(object sender, EventArgs e)
+        private void Label_emailPassword_Click(object sender, EventArgs e)
         {
 
         }
@@ -414,7 +414,7 @@ namespace DCS_VersionUpdateNotifier
 
         private void Label10_Click(object sender, EventArgs e)
         {
-            // This takes effect the next time Button1_Click runs intervalShortcut.
+            // This takes effect the next time Button_listen4Updates_Click runs intervalShortcut.
             hasUserEnabledIntervalShortcut = true;
         }
 
