@@ -43,8 +43,8 @@ namespace DCS_VersionUpdateNotifier
             this.textBox_gmailAddress = new System.Windows.Forms.TextBox();
             this.textBox_gmailPassword = new System.Windows.Forms.TextBox();
             this.label_updateStatus = new System.Windows.Forms.Label();
-            this.label10 = new System.Windows.Forms.Label();
-            this.label11 = new System.Windows.Forms.Label();
+            this.label_intervalShortcut = new System.Windows.Forms.Label();
+            this.label_help = new System.Windows.Forms.Label();
             this.button_selectNotification = new System.Windows.Forms.Button();
             this.openFileDialog1 = new System.Windows.Forms.OpenFileDialog();
             this.label_timeOfLastUpdateCheck = new System.Windows.Forms.Label();
@@ -177,25 +177,25 @@ namespace DCS_VersionUpdateNotifier
             this.label_updateStatus.Text = "Click \"Help\" for Instructions";
             this.label_updateStatus.Click += new System.EventHandler( this.Label_updateStatus_Click );
             // 
-            // label10
+            // label_intervalShortcut
             // 
-            this.label10.AutoSize = true;
-            this.label10.Location = new System.Drawing.Point( 285, 73 );
-            this.label10.Name = "label10";
-            this.label10.Size = new System.Drawing.Size( 42, 13 );
-            this.label10.TabIndex = 13;
-            this.label10.Text = "~Talnorio";
-            this.label10.Click += new System.EventHandler( this.Label10_Click );
+            this.label_intervalShortcut.AutoSize = true;
+            this.label_intervalShortcut.Location = new System.Drawing.Point( 285, 73 );
+            this.label_intervalShortcut.Name = "label_intervalShortcut";
+            this.label_intervalShortcut.Size = new System.Drawing.Size( 42, 13 );
+            this.label_intervalShortcut.TabIndex = 13;
+            this.label_intervalShortcut.Text = "~Talnorio";
+            this.label_intervalShortcut.Click += new System.EventHandler( this.Label_intervalShortcut_Click );
             // 
-            // label11
+            // label_help
             // 
-            this.label11.AutoSize = true;
-            this.label11.Location = new System.Drawing.Point( 212, 51 );
-            this.label11.Name = "label11";
-            this.label11.Size = new System.Drawing.Size( 29, 13 );
-            this.label11.TabIndex = 14;
-            this.label11.Text = "Help";
-            this.label11.Click += new System.EventHandler( this.Label11_Click );
+            this.label_help.AutoSize = true;
+            this.label_help.Location = new System.Drawing.Point( 212, 51 );
+            this.label_help.Name = "label_help";
+            this.label_help.Size = new System.Drawing.Size( 29, 13 );
+            this.label_help.TabIndex = 14;
+            this.label_help.Text = "Help";
+            this.label_help.Click += new System.EventHandler( this.Label_help_Click );
             // 
             // button_selectNotification
             // 
@@ -266,8 +266,8 @@ namespace DCS_VersionUpdateNotifier
             this.Controls.Add( this.label_DcsStable );
             this.Controls.Add( this.label_timeOfLastUpdateCheck );
             this.Controls.Add( this.button_selectNotification );
-            this.Controls.Add( this.label11 );
-            this.Controls.Add( this.label10 );
+            this.Controls.Add( this.label_help );
+            this.Controls.Add( this.label_intervalShortcut );
             this.Controls.Add( this.label_updateStatus );
             this.Controls.Add( this.textBox_gmailPassword );
             this.Controls.Add( this.textBox_gmailAddress );
@@ -306,8 +306,8 @@ namespace DCS_VersionUpdateNotifier
         private System.Windows.Forms.TextBox textBox_gmailAddress;
         private System.Windows.Forms.TextBox textBox_gmailPassword;
         private System.Windows.Forms.Label label_updateStatus;
-        private System.Windows.Forms.Label label10;
-        private System.Windows.Forms.Label label11;
+        private System.Windows.Forms.Label label_intervalShortcut;
+        private System.Windows.Forms.Label label_help;
         private System.Windows.Forms.Button button_selectNotification;
         private System.Windows.Forms.OpenFileDialog openFileDialog1;
         private System.Windows.Forms.Label label_timeOfLastUpdateCheck;

@@ -327,7 +327,7 @@ namespace DCS_VersionUpdateNotifier
             
         }
         
-        private void Label11_Click(object sender, EventArgs e)
+        private void Label_help_Click(object sender, EventArgs e)
         {
             MessageBox.Show("Welcome to DCS-VECANO (Version Change Notifier)!!!" +
 
@@ -412,7 +412,7 @@ namespace DCS_VersionUpdateNotifier
 
         }
 
-        private void Label10_Click(object sender, EventArgs e)
+        private void Label_intervalShortcut_Click(object sender, EventArgs e)
         {
             // This takes effect the next time Button_listen4Updates_Click runs intervalShortcut.
             hasUserEnabledIntervalShortcut = true;

@@ -182,7 +182,7 @@ namespace DCS_VersionUpdateNotifier.Tests
         {
             string message = null;
             Answer("MessageBoxForm", box => message = MessageText(box));
-            Click(Field<Label>(form, "label11"));
+            Click(Field<Label>(form, "label_help"));
 
             Assert.StartsWith("Welcome to DCS-VECANO (Version Change Notifier)!!!", message);
             Assert.Contains("How to use this app:", message);
@@ -258,7 +258,7 @@ namespace DCS_VersionUpdateNotifier.Tests
         /// <summary>Clicks "~Talnorio" for the 2-second interval, then "Listen For Updates".</summary>
         void Listen()
         {
-            Click(Field<Label>(form, "label10"));
+            Click(Field<Label>(form, "label_intervalShortcut"));
             Click(Field<Button>(form, "button_listen4Updates"));
         }
 
